@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Charged-shot settings; Update and Fire are empty, so no shell is launched.
+/// </summary>
+public class TankShooting : MonoBehaviour
+{
+    public int m_PlayerNumber = 1;              // Used to identify the different players.
+    public Rigidbody m_Shell;                   // Prefab of the shell.
+    public Transform m_FireTransform;           // A child of the TANK where the shells are spawned.
+    public Slider m_AimSlider;                  // A child of the TANK that displays the current launch force.
+    public AudioSource m_ShootingAudio;         // Reference to the audio source used to play the shooting audio. NB: different to the movement audio source.
+    public AudioClip m_ChargingClip;            // Audio that plays when each shot is charging up.
+    public AudioClip m_FireClip;                // Audio that plays when each shot is fired.
+    /// <summary>
+    /// Intended range: the launch force lies between 15 and 30 over 0.75 seconds of charge, so the
+    /// charge rate is (30 - 15) / 0.75 = 20 per second.
+    /// </summary>
+    public float m_MinLaunchForce = 15f;        // The force given to the shell if the fire button is not held.
+    public float m_MaxLaunchForce = 30f;        // The force given to the shell if the fire button is held for the max charge time.
+    public float m_MaxChargeTime = 0.75f;       // How long the shell can charge for before it is fired at max force.
+
+
+    private void Update()
+    {
+    }
+
+
+    private void Fire()
+    {
+    }
+}

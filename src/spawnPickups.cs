@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Collections;
+
+public class spawnPickups : MonoBehaviour
+{
+	
+	public GameObject pickUp;
+public GameObject pickUptag;
+private GameObject pU;
+	void Start()
+	{
+		// Loads the "Pickup" prefab from a Resources folder and replaces any Inspector value.
+		pickUp = Resources.Load("Pickup")as GameObject;
+		// The pickup becomes a child of this object, so it moves with this transform.
+		Instantiate(pickUp,transform);
+	}
+	
+
+	// Update is called once per frame
+	void Update()
+	{
+		pickUpRespawnDelay();
+	}
+
+	/// <summary>
+	/// Each run of this coroutine waits 30 seconds, then adds one more pickup.
+	/// </summary>
+	IEnumerator pickUpRespawnDelay()
+	{
+		yield return new WaitForSeconds(30);
+		Instantiate(pickUp,transform);
+	}
+}
