@@ -111,7 +111,7 @@ namespace UnityEngine
 
 		public static Object Load(string path) => registered.TryGetValue(path, out Object o) ? o : null;
 
-		public static void Register(string path, GameObject prefab) => registered[path] = Engine.MakePrefab(prefab);
+		public static GameObject Register(string path, GameObject prefab) => (GameObject)(registered[path] = Engine.MakePrefab(prefab));
 	}
 
 	public static class PlayerPrefs

@@ -24,6 +24,7 @@ namespace UnityEngine
 		static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+		static Dictionary<Collider, Vector3> lastPositions = new Dictionary<Collider, Vector3>();
 		static int frameCount;
 
 		/// <summary>Empties the scene and sets game time back, for a new level.</summary>
@@ -34,6 +35,7 @@ namespace UnityEngine
 			routines.Clear();
 			doomed.Clear();
 			contacts.Clear();
+			lastPositions.Clear();
 			Time.time = 0f;
 			Time.timeScale = 1f;
 		}
@@ -214,7 +216,8 @@ namespace UnityEngine
 				}
 		}
 
-		/// <summary>Moves rigidbodies by their velocity with gravity down to the floor y = 0, then starts contacts.</summary>
+		/// <summary>Moves rigidbodies by their velocity with gravity down to the floor y = 0, then starts the
+		/// contacts of colliders whose centres came closer this frame than the sum of their radii.</summary>
 		static void Step()
 		{
 			float dt = Time.deltaTime;
@@ -231,13 +234,16 @@ namespace UnityEngine
 				r.transform.position = p;
 			}
 			List<Collider> colliders = All<Collider>();
+			Dictionary<Collider, Vector3> from = new Dictionary<Collider, Vector3>();
+			foreach (Collider c in colliders)
+				from[c] = lastPositions.TryGetValue(c, out Vector3 p) ? p : c.transform.position;
 			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
 					if (a.gameObject == b.gameObject || ignored.Contains((a, b)) || ignored.Contains((b, a))
-						|| Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius)
+						|| Closest(from[a] - from[b], a.transform.position - b.transform.position) >= a.radius + b.radius)
 						continue;
 					touching.Add((a, b));
 					if (contacts.Contains((a, b)))
@@ -245,7 +251,16 @@ namespace UnityEngine
 					Touch(a, b);
 					Touch(b, a);
 				}
+			lastPositions = colliders.ToDictionary(c => c, c => c.transform.position);
 			contacts = touching;
+		}
+
+		/// <summary>How close two centres came this frame, from their offset at its start to their offset now.</summary>
+		static float Closest(Vector3 start, Vector3 end)
+		{
+			Vector3 d = end - start;
+			float t = d.magnitude > 0f ? Mathf.Clamp01(-Vector3.Dot(start, d) / Vector3.Dot(d, d)) : 0f;
+			return (start + d * t).magnitude;
 		}
 
 		static void Touch(Collider self, Collider other)
