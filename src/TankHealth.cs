@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Health values and colours are configured, but taking damage, UI refresh and death do nothing.
+/// Tank health from m_StartingHealth, shown on the slider in colour; at zero the tank explodes and
+/// is deactivated.
 /// </summary>
 public class TankHealth : MonoBehaviour
 {
@@ -14,19 +15,35 @@ public class TankHealth : MonoBehaviour
     public Color m_FullHealthColor = Color.green;               // The color the health bar will be when on full health.
     public Color m_ZeroHealthColor = Color.red;  
 
-    /// <summary>
-    /// Empty: calling this changes no health value.
-    /// </summary>
+    private float m_CurrentHealth;
+    private bool m_Dead;
+
+    private void Start()
+    {
+        m_CurrentHealth = m_StartingHealth;
+        SetHealthUI();
+    }
+
     public void TakeDamage(float amount)
     {
-        
+        m_CurrentHealth -= amount;
+        SetHealthUI();
+        if (m_CurrentHealth <= 0f && !m_Dead)
+        {
+            OnDeath();
+        }
     }
     void SetHealthUI()
     {
+        m_Slider.value = m_CurrentHealth;
+        m_FillImage.color = Color.Lerp(m_ZeroHealthColor, m_FullHealthColor, m_CurrentHealth / m_StartingHealth);
     }
 
     private void OnDeath()
     {
+        m_Dead = true;
+        Instantiate(m_ExplosionPrefab).transform.position = transform.position;
+        gameObject.SetActive(false);
     }
 
 }

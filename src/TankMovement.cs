@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tank driving settings; the update, audio, movement and turning methods are empty, so these
-/// fields have no effect.
+/// Drives the tank through its Rigidbody by its player's axes, with the engine sound.
 /// </summary>
 public class TankMovement : MonoBehaviour
 {
@@ -18,31 +17,57 @@ public class TankMovement : MonoBehaviour
     public AudioClip m_EngineDriving;           // Audio to play when the TANK is moving.
     public float m_PitchRange = 0.2f;           // The amount by which the pitch of the engine noises can vary.
     
-    
+    private Rigidbody m_Rigidbody;
+    private float m_MovementInputValue;
+    private float m_TurnInputValue;
+    private float m_OriginalPitch;
+
+
+    private void Start()
+    {
+        m_Rigidbody = GetComponent<Rigidbody>();
+        m_OriginalPitch = m_MovementAudio.pitch;
+    }
 
 
     private void Update()
     {   
+        // The player's own axes, as "Vertical1" and "Horizontal1" for player 1.
+        m_MovementInputValue = Input.GetAxis("Vertical" + m_PlayerNumber);
+        m_TurnInputValue = Input.GetAxis("Horizontal" + m_PlayerNumber);
+        EngineAudio();
     }
 
 
     private void EngineAudio()
     {
-       
+        bool moving = Mathf.Abs(m_MovementInputValue) > 0.1f || Mathf.Abs(m_TurnInputValue) > 0.1f;
+        AudioClip clip = moving ? m_EngineDriving : m_EngineIdling;
+        if (m_MovementAudio.clip != clip)
+        {
+            m_MovementAudio.clip = clip;
+            m_MovementAudio.pitch = Random.Range(m_OriginalPitch - m_PitchRange, m_OriginalPitch + m_PitchRange);
+            m_MovementAudio.Play();
+        }
     }
 
 
     private void FixedUpdate()
     {
+        Move();
+        Turn();
     }
 
     private void Move()
     {
+        Vector3 movement = transform.forward * m_MovementInputValue * m_Speed * Time.deltaTime;
+        m_Rigidbody.MovePosition(m_Rigidbody.position + movement);
     }
 
 
     void Turn()
     {
-       
+        float turn = m_TurnInputValue * m_TurnSpeed * Time.deltaTime;
+        m_Rigidbody.MoveRotation(m_Rigidbody.rotation * Quaternion.Euler(0f, turn, 0f));
     }
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Charged-shot settings; Update and Fire are empty, so no shell is launched.
+/// Charged shot: holding the player's fire button charges the launch force; releasing it, or reaching
+/// the maximum, fires one shell.
 /// </summary>
 public class TankShooting : MonoBehaviour
 {
@@ -21,13 +22,40 @@ public class TankShooting : MonoBehaviour
     public float m_MaxLaunchForce = 30f;        // The force given to the shell if the fire button is held for the max charge time.
     public float m_MaxChargeTime = 0.75f;       // How long the shell can charge for before it is fired at max force.
 
+    private float m_CurrentLaunchForce;
+    private bool m_Charging;
+
 
     private void Update()
     {
+        string fireButton = "Fire" + m_PlayerNumber;
+        if (Input.GetButtonDown(fireButton))
+        {
+            m_Charging = true;
+            m_CurrentLaunchForce = m_MinLaunchForce;
+            m_ShootingAudio.clip = m_ChargingClip;
+            m_ShootingAudio.Play();
+        }
+        else if (m_Charging && Input.GetButton(fireButton))
+        {
+            m_CurrentLaunchForce = Mathf.Clamp(m_CurrentLaunchForce + (m_MaxLaunchForce - m_MinLaunchForce) / m_MaxChargeTime * Time.deltaTime, m_MinLaunchForce, m_MaxLaunchForce);
+        }
+        if (m_Charging && (m_CurrentLaunchForce >= m_MaxLaunchForce || Input.GetButtonUp(fireButton)))
+        {
+            Fire();
+        }
+        m_AimSlider.value = m_Charging ? m_CurrentLaunchForce : m_MinLaunchForce;
     }
 
 
     private void Fire()
     {
+        m_Charging = false;
+        Rigidbody shell = Instantiate(m_Shell);
+        shell.transform.position = m_FireTransform.position;
+        shell.transform.rotation = m_FireTransform.rotation;
+        shell.velocity = m_CurrentLaunchForce * m_FireTransform.forward;
+        m_ShootingAudio.clip = m_FireClip;
+        m_ShootingAudio.Play();
     }
 }

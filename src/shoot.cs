@@ -171,8 +171,8 @@ public class shoot : MonoBehaviour {
                 weaponChange();
             }
 
-            // With every slot empty, choice becomes -1, which later indexes ammo and weapImg with
-            // -1.
+            // With every slot empty, choice becomes -1: nothing is selected or fired until a pickup
+            // refills a slot and the skip below moves on from -1.
             if (ammo[0] <= 0 && ammo[1] <= 0 && ammo[2] <= 0 && ammo[3] <= 0 && ammo[4] <= 0 && ammo[5] <= 0 && ammo[6] <= 0)
             {
                 choice = -1;
@@ -180,7 +180,7 @@ public class shoot : MonoBehaviour {
             }
             // Skips an empty slot by one step per frame, so a run of empty slots takes several
             // frames to pass.
-            if (ammo[choice] <= 0)
+            else if (choice < 0 || ammo[choice] <= 0)
             {
                 choice += 1;
             }
@@ -199,8 +199,11 @@ public class shoot : MonoBehaviour {
             // Running out of sniper ammo removes any deployed sniper drone.
             if (ammo[3] <= 0)
                 Destroy(GameObject.FindGameObjectWithTag("sniper"));
-            slctd.sprite = weapImg[choice];
-            ammoCount.text = ammo[choice].ToString();
+            if (choice >= 0)
+            {
+                slctd.sprite = weapImg[choice];
+                ammoCount.text = ammo[choice].ToString();
+            }
             // Logs the weapon name once after a change; the default case returns early and leaves
             // isChanged set.
             if (isChanged)

@@ -5,11 +5,11 @@ public class showAd : MonoBehaviour
 {
 
 	/// <summary>
-	/// Public so a UI button event can call it. It has no body yet.
+	/// Public so a UI button event can call it.
 	/// </summary>
 	public void ShowAd()
 	{
-		
+		Advertisement.Show();
 	}
 
 }

@@ -13,21 +13,24 @@ private GameObject pU;
 		pickUp = Resources.Load("Pickup")as GameObject;
 		// The pickup becomes a child of this object, so it moves with this transform.
 		Instantiate(pickUp,transform);
+		StartCoroutine(pickUpRespawnDelay());
 	}
 	
 
 	// Update is called once per frame
 	void Update()
 	{
-		pickUpRespawnDelay();
 	}
 
 	/// <summary>
-	/// Each run of this coroutine waits 30 seconds, then adds one more pickup.
+	/// Started once: waits 30 seconds, adds one more pickup, and repeats.
 	/// </summary>
 	IEnumerator pickUpRespawnDelay()
 	{
-		yield return new WaitForSeconds(30);
-		Instantiate(pickUp,transform);
+		while (true)
+		{
+			yield return new WaitForSeconds(30);
+			Instantiate(pickUp,transform);
+		}
 	}
 }

@@ -175,4 +175,99 @@ public class ComponentTests
 		joy.OnPointerUp(new PointerEventData());
 		Assert.Equal(0f, joy.InputDirection.magnitude);
 	}
+
+	[Fact]
+	public void TankMovementDrivesAndTurnsByItsPlayersAxesWithTheEngineClip()
+	{
+		Input.SetAxis("Vertical2", KeyCode.W, KeyCode.S);
+		Input.SetAxis("Horizontal2", KeyCode.D, KeyCode.A);
+		GameObject tank = new GameObject("tank");
+		tank.AddComponent<Rigidbody>();
+		TankMovement movement = tank.AddComponent<TankMovement>();
+		movement.m_PlayerNumber = 2;
+		movement.m_MovementAudio = tank.AddComponent<AudioSource>();
+		movement.m_EngineIdling = new AudioClip();
+		movement.m_EngineDriving = new AudioClip();
+		Engine.Frame();
+		Assert.Same(movement.m_EngineIdling, movement.m_MovementAudio.clip);
+		Input.SetKey(KeyCode.W, true);
+		Engine.Frame(50);
+		Assert.Same(movement.m_EngineDriving, movement.m_MovementAudio.clip);
+		Assert.InRange(movement.m_MovementAudio.pitch, 0.8f, 1.2f);
+		Input.SetKey(KeyCode.W, false);
+		Engine.Frame();
+		Assert.Equal(12f, tank.transform.position.z, 2);
+		Input.SetKey(KeyCode.D, true);
+		Engine.Frame(26);
+		Input.SetKey(KeyCode.D, false);
+		Assert.Equal(1f, tank.transform.forward.x, 3);
+	}
+
+	[Fact]
+	public void TankShootingChargesWhileHeldAndFiresOnReleaseOrAtMaximum()
+	{
+		Input.SetAxis("Fire1", KeyCode.Space);
+		GameObject shell = new GameObject("shell") { tag = "shell" };
+		TankShooting shooting = new GameObject("tank").AddComponent<TankShooting>();
+		shooting.m_Shell = Engine.MakePrefab(shell).AddComponent<Rigidbody>();
+		shooting.m_FireTransform = shooting.transform;
+		shooting.m_AimSlider = shooting.gameObject.AddComponent<Slider>();
+		shooting.m_ShootingAudio = shooting.gameObject.AddComponent<AudioSource>();
+		Engine.Frame();
+		Input.SetKey(KeyCode.Space, true);
+		Engine.Frame(20);
+		Assert.Equal(22.6f, shooting.m_AimSlider.value, 3);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("shell"));
+		Input.SetKey(KeyCode.Space, false);
+		Engine.Frame();
+		Assert.Equal(22.6f, GameObject.FindGameObjectWithTag("shell").GetComponent<Rigidbody>().velocity.z, 1);
+
+		Input.SetKey(KeyCode.Space, true);
+		Engine.Frame(100);
+		Input.SetKey(KeyCode.Space, false);
+		Engine.Frame();
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("shell").Length);
+		Assert.Equal(30f, GameObject.FindGameObjectsWithTag("shell")[1].GetComponent<Rigidbody>().velocity.z, 1);
+	}
+
+	[Fact]
+	public void TankHealthShowsDamageAndDiesOnce()
+	{
+		GameObject tank = new GameObject("tank");
+		TankHealth health = tank.AddComponent<TankHealth>();
+		health.m_Slider = tank.AddComponent<Slider>();
+		health.m_FillImage = tank.AddComponent<Image>();
+		health.m_ExplosionPrefab = Engine.MakePrefab(new GameObject("explosion") { tag = "explosion" });
+		Engine.Frame();
+		health.TakeDamage(40f);
+		Assert.Equal(60f, health.m_Slider.value);
+		Assert.Equal(0.4f, health.m_FillImage.color.r, 4);
+		Assert.Equal(0.6f, health.m_FillImage.color.g, 4);
+		health.TakeDamage(60f);
+		health.TakeDamage(10f);
+		Assert.False(tank.activeInHierarchy);
+		Assert.Single(GameObject.FindGameObjectsWithTag("explosion"));
+	}
+
+	[Fact]
+	public void ShowAdShowsAnAd()
+	{
+		showAd ad = new GameObject("ad").AddComponent<showAd>();
+		Assert.Contains("an ad is shown", Logged(ad.ShowAd));
+	}
+
+	[Fact]
+	public void SpawnPickupsAddsOnePickupEveryThirtySeconds()
+	{
+		Resources.Register("Pickup", new GameObject("Pickup") { tag = "pickup" });
+		new GameObject("spawn point").AddComponent<spawnPickups>();
+		Engine.Frame();
+		Assert.Single(GameObject.FindGameObjectsWithTag("pickup"));
+		Engine.Frame(1490);
+		Assert.Single(GameObject.FindGameObjectsWithTag("pickup"));
+		Engine.Frame(20);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("pickup").Length);
+		Engine.Frame(1500);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("pickup").Length);
+	}
 }

@@ -118,6 +118,25 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AnEmptyTankFiresNothingAndFiresAgainAfterAPickup()
+	{
+		gun.ammo[0] = 0;
+		string log = ComponentTests.Logged(() =>
+		{
+			Engine.Frame();
+			Press(KeyCode.Space);
+			Assert.Null(Tracked("bullet"));
+			Assert.Equal("0", gun.ammoCount.text);
+			Spawn(Prefab("Pickup").GetComponent<pickups>().token[2], tank.transform.position);
+			Engine.Frame(3);
+			Press(KeyCode.Space);
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.Equal(1, gun.choice);
+		Assert.Equal(4, gun.ammo[1]);
+	}
+
+	[Fact]
 	public void RightShiftSwapsTheCameras()
 	{
 		Press(KeyCode.RightShift);

@@ -13,6 +13,11 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		public CollisionDetectionMode collisionDetectionMode;
 
+		public Vector3 position => transform.position;
+		public Quaternion rotation => transform.rotation;
+
+		public void MovePosition(Vector3 p) => transform.position = p;
+		public void MoveRotation(Quaternion r) => transform.rotation = r;
 		public void AddForce(Vector3 force) => velocity += force / mass * Time.deltaTime;
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
 	}
@@ -47,7 +52,8 @@ namespace UnityEngine
 	/// <summary>Plays nothing; it only keeps whether it was told to play.</summary>
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1f;
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
@@ -76,7 +82,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static int touchCount;
 
-		/// <summary>An input setting: the axis reads 1 while positive is held, -1 while negative is.</summary>
+		/// <summary>An input setting: the axis reads 1 while positive is held, -1 while negative is; a button is its positive key.</summary>
 		public static void SetAxis(string axisName, KeyCode positive, KeyCode negative = KeyCode.None) => axes[axisName] = (positive, negative);
 
 		public static void SetKey(KeyCode key, bool isHeld)
@@ -96,6 +102,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+		public static bool GetButton(string buttonName) => GetKey(axes[buttonName].positive);
+		public static bool GetButtonDown(string buttonName) => GetKeyDown(axes[buttonName].positive);
+		public static bool GetButtonUp(string buttonName) => GetKeyUp(axes[buttonName].positive);
 		public static float GetAxis(string axisName) => (GetKey(axes[axisName].positive) ? 1f : 0f) - (GetKey(axes[axisName].negative) ? 1f : 0f);
 	}
 

@@ -141,6 +141,12 @@ namespace UnityEngine
 
 		public static Color green => new Color(0f, 1f, 0f);
 		public static Color red => new Color(1f, 0f, 0f);
+
+		public static Color Lerp(Color a, Color b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
 	}
 
 	public static class Mathf
@@ -148,6 +154,7 @@ namespace UnityEngine
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
+		public static float Abs(float f) => Math.Abs(f);
 	}
 
 	public static class Random
@@ -158,5 +165,6 @@ namespace UnityEngine
 
 		/// <summary>The int maximum is excluded.</summary>
 		public static int Range(int min, int max) => source.Next(min, max);
+		public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
 	}
 }

@@ -7,6 +7,7 @@ namespace UnityEngine.UI
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
+		public Color color;
 		float fill = 1f;
 
 		/// <summary>Stays in 0..1.</summary>
@@ -23,7 +24,10 @@ namespace UnityEngine.UI
 		public UnityEvent onClick = new UnityEvent();
 	}
 
-	public class Slider : Behaviour { }
+	public class Slider : Behaviour
+	{
+		public float value;
+	}
 }
 
 namespace UnityEngine.Events
