@@ -66,6 +66,6 @@ string Status()
 	shoot gun = tank ? tank.GetComponent<shoot>() : null;
 	GameObject end = GameObject.Find("levelName");
 	string shown = end ? end.GetComponent<Text>().text.Replace("\n", "") : banner.text;
-	return (gun ? $"tank {tank.transform.position} health {gun.healthImage.fillAmount:F2} weapon {gun.choice} ammo {gun.ammoCount.text}" : "tank destroyed")
+	return (gun ? $"tank {tank.transform.position} health {gun.healthImage.fillAmount:F2} weapon {gun.choice} ammo {(gun.choice < 0 ? 0 : gun.ammo[gun.choice])}" : "tank destroyed")
 		+ $" | banner \"{shown}\" | enemies {GameObject.FindGameObjectsWithTag("body").Length} | Completedlvls {PlayerPrefs.GetInt("Completedlvls")}";
 }
