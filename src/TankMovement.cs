@@ -17,6 +17,8 @@ public class TankMovement : MonoBehaviour
     public AudioClip m_EngineDriving;           // Audio to play when the TANK is moving.
     public float m_PitchRange = 0.2f;           // The amount by which the pitch of the engine noises can vary.
     
+    private string m_MovementAxisName;
+    private string m_TurnAxisName;
     private Rigidbody m_Rigidbody;
     private float m_MovementInputValue;
     private float m_TurnInputValue;
@@ -25,6 +27,9 @@ public class TankMovement : MonoBehaviour
 
     private void Start()
     {
+        // The player's own axes, as "Vertical1" and "Horizontal1" for player 1.
+        m_MovementAxisName = "Vertical" + m_PlayerNumber;
+        m_TurnAxisName = "Horizontal" + m_PlayerNumber;
         m_Rigidbody = GetComponent<Rigidbody>();
         m_OriginalPitch = m_MovementAudio.pitch;
     }
@@ -32,9 +37,8 @@ public class TankMovement : MonoBehaviour
 
     private void Update()
     {   
-        // The player's own axes, as "Vertical1" and "Horizontal1" for player 1.
-        m_MovementInputValue = Input.GetAxis("Vertical" + m_PlayerNumber);
-        m_TurnInputValue = Input.GetAxis("Horizontal" + m_PlayerNumber);
+        m_MovementInputValue = Input.GetAxis(m_MovementAxisName);
+        m_TurnInputValue = Input.GetAxis(m_TurnAxisName);
         EngineAudio();
     }
 

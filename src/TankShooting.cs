@@ -22,25 +22,31 @@ public class TankShooting : MonoBehaviour
     public float m_MaxLaunchForce = 30f;        // The force given to the shell if the fire button is held for the max charge time.
     public float m_MaxChargeTime = 0.75f;       // How long the shell can charge for before it is fired at max force.
 
+    private string m_FireButton;
     private float m_CurrentLaunchForce;
     private bool m_Charging;
 
 
+    private void Start()
+    {
+        m_FireButton = "Fire" + m_PlayerNumber;
+    }
+
+
     private void Update()
     {
-        string fireButton = "Fire" + m_PlayerNumber;
-        if (Input.GetButtonDown(fireButton))
+        if (Input.GetButtonDown(m_FireButton))
         {
             m_Charging = true;
             m_CurrentLaunchForce = m_MinLaunchForce;
             m_ShootingAudio.clip = m_ChargingClip;
             m_ShootingAudio.Play();
         }
-        else if (m_Charging && Input.GetButton(fireButton))
+        else if (m_Charging && Input.GetButton(m_FireButton))
         {
             m_CurrentLaunchForce = Mathf.Clamp(m_CurrentLaunchForce + (m_MaxLaunchForce - m_MinLaunchForce) / m_MaxChargeTime * Time.deltaTime, m_MinLaunchForce, m_MaxLaunchForce);
         }
-        if (m_Charging && (m_CurrentLaunchForce >= m_MaxLaunchForce || Input.GetButtonUp(fireButton)))
+        if (m_Charging && (m_CurrentLaunchForce >= m_MaxLaunchForce || Input.GetButtonUp(m_FireButton)))
         {
             Fire();
         }
