@@ -39,6 +39,7 @@ public class shoot : MonoBehaviour {
     GameObject shootW; 
     public Rigidbody self;
     bool blackoutHit;
+    bool destroyed;
     bool isReloading;
     bool isChanged;
     bool changeCam;
@@ -142,9 +143,10 @@ public class shoot : MonoBehaviour {
                 changeCam = false;
             }
             // Health at or below zero drops the tank apart into physics pieces and removes it
-            // after 2 seconds; this runs again each frame until then.
-            if (healthImage.fillAmount <= 0)
+            // after 2 seconds; this runs once.
+            if (healthImage.fillAmount <= 0 && !destroyed)
             {
+                destroyed = true;
                 Destroy(this.gameObject, 2);
                 for (int i = 0; i < parts.Length; i++)
                 {

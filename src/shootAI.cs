@@ -90,8 +90,8 @@ public class shootAI : MonoBehaviour {
             EMPHit = false;
         }
         // On zero health the parts get colliders and 50-mass bodies to scatter, and the tank is
-        // removed after 1 second; this repeats each frame until then.
-        if (img.fillAmount <= 0)
+        // removed after 1 second; this runs once.
+        if (img.fillAmount <= 0 && !destroyed)
         {
             destroyed = true;
             Destroy(gameObject.GetComponent<BoxCollider>());

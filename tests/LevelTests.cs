@@ -174,7 +174,7 @@ public class LevelTests
 			Spawn(Prefab("missileEnemy"), tank.transform.position);
 		Engine.Frame(2);
 		Assert.NotNull(GameObject.Find("gameOverUI(Clone)"));
-		Assert.All(gun.parts, part => Assert.NotNull(part.GetComponent<Rigidbody>()));
+		Assert.All(gun.parts, part => Assert.Single(part.GetComponents<Rigidbody>()));
 		Engine.Frame(100);
 		Assert.False(tank);
 	}
@@ -192,6 +192,7 @@ public class LevelTests
 		Spawn(Prefab("IED"), enemy.transform.position);
 		Engine.Frame(2);
 		Assert.All(ai.parts, part => Assert.Null(part.transform.parent));
+		Assert.All(ai.parts, part => Assert.Single(part.GetComponents<Rigidbody>()));
 		Engine.Frame(50);
 		Assert.False(enemy);
 		Assert.All(ai.parts, part => Assert.True(part));
