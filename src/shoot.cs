@@ -184,7 +184,7 @@ public class shoot : MonoBehaviour {
             // frames to pass.
             else if (choice < 0 || ammo[choice] <= 0)
             {
-                choice += 1;
+                choice = (choice + 1) % 7;
             }
             if (UnityEngine.Input.GetKeyDown(KeyCode.RightShift))
             {
@@ -538,11 +538,11 @@ public class shoot : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only advances the index; the wrap and empty-slot skip happen in Update.
+    /// Advances the index, wrapping after slot 6; the empty-slot skip happens in Update.
     /// </summary>
     public void weaponChange()
     {
-        choice++;
+        choice = (choice + 1) % 7;
         isChanged = true;
 
     }

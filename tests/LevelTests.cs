@@ -112,8 +112,19 @@ public class LevelTests
 		Assert.Equal(3, gun.choice);
 		Assert.Equal("4", gun.ammoCount.text);
 		Assert.Same(gun.weapImg[3], gun.slctd.sprite);
-		Press(KeyCode.LeftShift);
-		Engine.Frame(5);
+		gun.ammo[6] = 1;
+		string log = ComponentTests.Logged(() =>
+		{
+			Press(KeyCode.LeftShift);
+			Engine.Frame(5);
+			Assert.Equal(6, gun.choice);
+			Press(KeyCode.LeftShift);
+			Assert.Equal(0, gun.choice);
+			gun.ammo[6] = 0;
+			gun.choice = 6;
+			Engine.Frame(3);
+		});
+		Assert.DoesNotContain("Exception", log);
 		Assert.Equal(0, gun.choice);
 	}
 
