@@ -15,6 +15,7 @@ public class move : MonoBehaviour {
 	public Transform shellpos;
 	public AudioSource engineAudio;
 	private bool blackoutHit;
+	private bool blackoutTimed;
 	public bool isMoving;
 	public AudioClip clip;
 	private Image bo;
@@ -104,9 +105,9 @@ public class move : MonoBehaviour {
 					}
 
 
-		} else {
-			// Every blackout frame starts another timer. The first one clears the blackout five
-			// seconds after the hit.
+		} else if (blackoutTimed == false) {
+			// One timer a blackout: it clears the blackout five seconds after the hit.
+			blackoutTimed = true;
 			StartCoroutine (blackoutTime ());
 
 		}
@@ -116,6 +117,7 @@ public class move : MonoBehaviour {
 	IEnumerator blackoutTime(){
 		yield return new WaitForSeconds (5f);
 		blackoutHit = false;
+		blackoutTimed = false;
 		bo.enabled = false;
 
 	}

@@ -39,6 +39,7 @@ public class shoot : MonoBehaviour {
     GameObject shootW; 
     public Rigidbody self;
     bool blackoutHit;
+    bool blackoutTimed;
     bool destroyed;
     bool isReloading;
     bool isChanged;
@@ -134,7 +135,7 @@ public class shoot : MonoBehaviour {
         }
 
         // While blackoutHit is set, input, firing and the death check are all skipped; the else
-        // branch starts another five-second timer every frame until the first one clears the flag.
+        // branch starts one five-second timer a blackout, which clears the flag.
         if (!blackoutHit)
         {
             bullet = GameObject.FindGameObjectWithTag("bullet");
@@ -259,8 +260,9 @@ public class shoot : MonoBehaviour {
                 
             }
         }
-        else
+        else if (!blackoutTimed)
         {
+            blackoutTimed = true;
             StartCoroutine(blackoutTimeDelay());
 
         }
@@ -405,6 +407,7 @@ public class shoot : MonoBehaviour {
     {
         yield return new WaitForSeconds(5);
         blackoutHit = false;
+        blackoutTimed = false;
         self.mass = 1.0f;
     }
     /// <summary>

@@ -35,6 +35,7 @@ public class shootAI : MonoBehaviour {
     public GameObject[] parts;
     bool destroyed;
     bool EMPHit;
+    int empTimers;
     public AudioSource destroy;
     public GameObject Target;
     public AudioSource blackout;
@@ -207,12 +208,15 @@ public class shootAI : MonoBehaviour {
     }
 
     /// <summary>
-    /// EMP stun lasts 5.5 seconds from each hit; each new hit starts another timer.
+    /// EMP stun lasts 5.5 seconds from each hit; each new hit starts another timer, and the
+    /// last one to end clears the stun.
     /// </summary>
     IEnumerator blackOutTime()
     {
+        empTimers++;
         yield return new WaitForSeconds(5.5f);
-        EMPHit = false;
+        if (--empTimers == 0)
+            EMPHit = false;
     }
     private void OnCollisionEnter(Collision other)
     {

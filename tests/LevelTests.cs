@@ -76,6 +76,14 @@ public class LevelTests
 		Press(KeyCode.W, 20);
 		Assert.False(blackout.enabled);
 		Assert.True(tank.transform.position.x > 11f);
+
+		Spawn(Prefab("EMP"), tank.transform.position);
+		Engine.Frame();
+		float stoppedAt = tank.transform.position.x;
+		Press(KeyCode.W, 200);
+		Press(KeyCode.Space);
+		Assert.Equal(stoppedAt, tank.transform.position.x, 2);
+		Assert.Equal(30, gun.ammo[0]);
 	}
 
 	[Fact]
