@@ -160,24 +160,24 @@ pause = GameObject.Find("pause").GetComponent<Button>();
 			{
 				case"lvl1":
 				GameObject.Find("levelName").GetComponent<Text>().text = "Level 1\n Completed!!";
-// Stores the number of this level and overwrites any earlier value, even a higher one.
-PlayerPrefs.SetInt("Completedlvls",1);
+// Stores the number of this level unless a higher one is already saved.
+PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls")));
 
 					break;
 					case"lvl2":
-					PlayerPrefs.SetInt("Completedlvls",2);
+					PlayerPrefs.SetInt("Completedlvls",Mathf.Max(2,PlayerPrefs.GetInt("Completedlvls")));
 					GameObject.Find("levelName").GetComponent<Text>().text = "Level 2\n Completed!!";
 					break;
 					case"lvl3":
-					PlayerPrefs.SetInt("Completedlvls",3);
+					PlayerPrefs.SetInt("Completedlvls",Mathf.Max(3,PlayerPrefs.GetInt("Completedlvls")));
 					GameObject.Find("levelName").GetComponent<Text>().text = "Level 3\n Completed!!";
 					break;
 					case"lvl4":
-					PlayerPrefs.SetInt("Completedlvls",4);
+					PlayerPrefs.SetInt("Completedlvls",Mathf.Max(4,PlayerPrefs.GetInt("Completedlvls")));
 					GameObject.Find("levelName").GetComponent<Text>().text = "Level 4\n Completed!!";
 					break;
 					case"lvl5":
-					PlayerPrefs.SetInt("Completedlvls",5);
+					PlayerPrefs.SetInt("Completedlvls",Mathf.Max(5,PlayerPrefs.GetInt("Completedlvls")));
 					GameObject.Find("levelName").GetComponent<Text>().text = "Level 5\n Completed!!";
 					Instantiate(Resources.Load("congrats"));
 					break;

@@ -331,6 +331,12 @@ public class LevelTests
 		KillAll();
 		Assert.Equal("Level 3\n Completed!!", GameObject.Find("levelName").GetComponent<Text>().text);
 		Assert.Equal(3, PlayerPrefs.GetInt("Completedlvls"));
+
+		Level.Load("lvl1");
+		Engine.Frame(410);
+		KillAll();
+		Assert.Equal("Level 1\n Completed!!", GameObject.Find("levelName").GetComponent<Text>().text);
+		Assert.Equal(3, PlayerPrefs.GetInt("Completedlvls"));
 	}
 
 	[Fact]

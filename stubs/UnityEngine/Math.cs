@@ -155,6 +155,7 @@ namespace UnityEngine
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Abs(float f) => Math.Abs(f);
+		public static int Max(int a, int b) => Math.Max(a, b);
 	}
 
 	public static class Random
