@@ -385,7 +385,7 @@ public class shoot : MonoBehaviour {
                     shootW = Instantiate(flame) as GameObject;
                     bulletAudio.Play();
                     shootW.transform.position = transform.position + turret.forward + ydamp;
-                    rb = shootW.AddComponent<Rigidbody>();
+                    Rigidbody rb = shootW.AddComponent<Rigidbody>();
                     rb.useGravity = false;
                     ammo[5]--;
                     rb.mass = 0.1f;

@@ -158,6 +158,9 @@ public class LevelTests
 	[Fact]
 	public void RightShiftSwapsTheCameras()
 	{
+		gun.ammo[5] = 5;
+		gun.choice = 5;
+		Press(KeyCode.Space);
 		Press(KeyCode.RightShift);
 		Assert.False(gun.selCam[0].enabled);
 		Assert.True(gun.selCam[1].enabled);
