@@ -181,9 +181,8 @@ public class shoot : MonoBehaviour {
                 choice = -1;
                 ammoCount.text = "0";          
             }
-            // Skips an empty slot by one step per frame, so a run of empty slots takes several
-            // frames to pass.
-            else if (choice < 0 || ammo[choice] <= 0)
+            // Skips every empty slot in the same frame, so fire never finds an empty slot selected.
+            else while (choice < 0 || ammo[choice] <= 0)
             {
                 choice = (choice + 1) % 7;
             }

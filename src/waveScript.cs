@@ -288,7 +288,7 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 			}
 			public IEnumerator lvl4()
 			{
-				
+				spawnPickups();
 
 				Debug.Log("chl to gya");
 				
@@ -300,7 +300,6 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				yield return new WaitForSeconds(3);
 				
 				levelInd.text = (string.Empty);
-				spawnPickups();
 				spawn = Instantiate(tankFlame)as GameObject;
 												spawn.transform.position = ESP[0].transform.position;
 				for(int a =0; a<3; a++)
@@ -472,7 +471,7 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 	{
 			
 			spawn = Instantiate(pauseUI) as GameObject;
-			pauseUI.SetActive(true);	
+			spawn.SetActive(true);	
 		isPaused = true;
 		// A time scale of zero stops physics and the WaitForSeconds waits, but Update keeps
 		// running.
@@ -483,7 +482,6 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 	
 	public void continueGame()
 	{
-		Destroy(pauseUI);
 		Destroy(spawn);
 		isPaused = false;
 		// Restores normal time, so pending waits and movement resume.
