@@ -116,7 +116,9 @@ public class shootAI : MonoBehaviour {
     }
     void LateUpdate()
     {
-        // Looked up by name every frame; a missing "TANK" object throws here.
+        // Looked up by name every frame; once "TANK" is gone there is nothing to chase or fire at.
+        if (!GameObject.Find("TANK"))
+            return;
         fpsTarget = GameObject.Find("TANK").transform;
         if (!(EMPHit || destroyed))
         {

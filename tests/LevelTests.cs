@@ -199,6 +199,8 @@ public class LevelTests
 		Assert.All(gun.parts, part => Assert.Single(part.GetComponents<Rigidbody>()));
 		Engine.Frame(100);
 		Assert.False(tank);
+		Spawn(StopWaves().bullTank, new Vector3(0f, 0f, 20f));
+		Assert.DoesNotContain("Exception", ComponentTests.Logged(() => Engine.Frame(10)));
 	}
 
 	[Fact]
