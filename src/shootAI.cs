@@ -117,9 +117,10 @@ public class shootAI : MonoBehaviour {
     void LateUpdate()
     {
         // Looked up by name every frame; once "TANK" is gone there is nothing to chase or fire at.
-        if (!GameObject.Find("TANK"))
+        GameObject tank = GameObject.Find("TANK");
+        if (!tank)
             return;
-        fpsTarget = GameObject.Find("TANK").transform;
+        fpsTarget = tank.transform;
         if (!(EMPHit || destroyed))
         {
             fpsTargetDistance = Vector3.Distance(fpsTarget.position, transform.position);
