@@ -275,7 +275,7 @@ public class shoot : MonoBehaviour {
         switch (choice)
         {
             case 0:
-                shootW = Instantiate(prefab) as GameObject;
+                shootW = Instantiate(prefab);
                 // Projectiles start one unit ahead of the turret plus the vertical offset;
                 // velocities below are units per second along turret.forward.
                 shootW.transform.position = transform.position + turret.forward + ydamp;
@@ -290,7 +290,7 @@ public class shoot : MonoBehaviour {
             case 1:
                 if (!isReloading)
                 {
-                    shootW = Instantiate(EMPshoot) as GameObject;
+                    shootW = Instantiate(EMPshoot);
                     shootW.transform.position = transform.position + turret.forward + ydamp;
                     reloadTime = 1.0f;
                     ammo[1]--;
@@ -302,7 +302,7 @@ public class shoot : MonoBehaviour {
             case 2:
                 if (!isReloading)
                 {
-                    shootW = Instantiate(missile) as GameObject;
+                    shootW = Instantiate(missile);
                     rigi = shootW.AddComponent<Rigidbody>();
                     shootW.transform.position = transform.position + turret.forward + ydamp;
                     rigi.useGravity = false;
@@ -318,7 +318,7 @@ public class shoot : MonoBehaviour {
                 // the next check in the same call also fires a round and spends ammo.
                 if (!GameObject.FindGameObjectWithTag("sniper"))
                 {
-                    shootW = Instantiate(drone) as GameObject;
+                    shootW = Instantiate(drone);
                     rigi = shootW.AddComponent<Rigidbody>();
                     shootW.transform.position = transform.position + turret.forward + ydamp;
                     rigi.useGravity = false;
@@ -331,7 +331,7 @@ public class shoot : MonoBehaviour {
                 {
                     ammo[3]--;
                     Debug.Log("Sniper spawned");
-                    GameObject snipBullet = Instantiate(Resources.Load("SniperBullet") as GameObject) as GameObject;
+                    GameObject snipBullet = Instantiate(Resources.Load("SniperBullet") as GameObject);
                     rigi = snipBullet.AddComponent<Rigidbody>();
                     rigi.useGravity = false;
                     snipBullet.transform.position = GameObject.Find("tankdamppos").transform.position;
@@ -343,7 +343,7 @@ public class shoot : MonoBehaviour {
             case 4:
                 if (!isReloading)
                 {
-                    shootW = Instantiate(plasmaBullet) as GameObject;
+                    shootW = Instantiate(plasmaBullet);
                     rigi = shootW.AddComponent<Rigidbody>();
                     reloadTime = 0.7f;
                     ammo[4]--;
@@ -360,7 +360,7 @@ public class shoot : MonoBehaviour {
             case 6:
                 if (!isReloading)
                 {
-                    shootW = Instantiate(IED) as GameObject;
+                    shootW = Instantiate(IED);
                     rigi = shootW.AddComponent<Rigidbody>();
                     reloadTime = 5f;
                     ammo[6]--;
@@ -381,7 +381,7 @@ public class shoot : MonoBehaviour {
             case 5:
                 if (Input.GetKey(KeyCode.Space) || Input.touchCount > 0)
                 {
-                    shootW = Instantiate(flame) as GameObject;
+                    shootW = Instantiate(flame);
                     bulletAudio.Play();
                     shootW.transform.position = transform.position + turret.forward + ydamp;
                     Rigidbody rb = shootW.AddComponent<Rigidbody>();

@@ -156,7 +156,7 @@ public class shootAI : MonoBehaviour {
         if (!EMPHit)
         {
             fire.Play();
-            GameObject shootW = Instantiate(prefab) as GameObject;
+            GameObject shootW = Instantiate(prefab);
             if (gameObject.tag == "TANKENEMY")
             {
                 // Enemy barrels point along -turret.forward, so spawn and velocity are negated

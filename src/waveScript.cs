@@ -155,7 +155,7 @@ pause = GameObject.Find("pause").GetComponent<Button>();
 		{
 			// The "levelName" Text must be part of this prefab. Find can see it as soon as it is
 			// instantiated.
-			spawn = Instantiate(levelEndUIref)as GameObject;
+			spawn = Instantiate(levelEndUIref);
 			switch(currentLevel) //WHICH LEVEL ARE WE ON RIGHT NOW?
 			{
 				case"lvl1":
@@ -234,7 +234,7 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				// ESP[4].
 				for(int a = 0; a < 2; a++)
 				{
-					spawn = Instantiate(bullTank)as GameObject;
+					spawn = Instantiate(bullTank);
 					spawn.transform.position = ESP[a].transform.position;
 				}
 				spawned=true;
@@ -256,10 +256,10 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				levelInd.text = (string.Empty);
 				for(int a = 0; a < 3; a++)
 				{
-					spawn = Instantiate(bullTank)as GameObject;
+					spawn = Instantiate(bullTank);
 					spawn.transform.position = ESP[a].transform.position;
 				}
-				spawn = Instantiate(tankEMP)as GameObject;
+				spawn = Instantiate(tankEMP);
 				spawn.transform.position = ESP[3].transform.position;
 	wave1Spawned = true;
 				spawned=true;
@@ -279,9 +279,9 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				
 				levelInd.text = (string.Empty);
 
-				spawn = Instantiate(tankEMP)as GameObject;
+				spawn = Instantiate(tankEMP);
 											spawn.transform.position = ESP[0].transform.position;
-											spawn = Instantiate(tankEMP)as GameObject;
+											spawn = Instantiate(tankEMP);
 											spawn.transform.position = ESP[1].transform.position;
 				wave1Spawned = true;
 				spawned=true;
@@ -300,13 +300,13 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				yield return new WaitForSeconds(3);
 				
 				levelInd.text = (string.Empty);
-				spawn = Instantiate(tankFlame)as GameObject;
+				spawn = Instantiate(tankFlame);
 												spawn.transform.position = ESP[0].transform.position;
 				for(int a =0; a<3; a++)
 				{
 				
 				
-				spawn = Instantiate(bullTank)as GameObject;
+				spawn = Instantiate(bullTank);
 				// a+1 leaves ESP[0] for the flame tank. The bull tanks go to ESP[1] to ESP[3].
 				spawn.transform.position = ESP[a+1].transform.position;
 				
@@ -327,12 +327,12 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				levelInd.text = (string.Empty);
 				for(int a = 0; a < 5; a++)
 				{
-					spawn = Instantiate(bullTank)as GameObject;
+					spawn = Instantiate(bullTank);
 					spawn.transform.position = ESP[a].transform.position;
 					// For a = 0 and 1, a missile tank spawns at the same point as the bull tank.
 					if(a<2)
 					{
-						spawn = Instantiate(tankMis)as GameObject;
+						spawn = Instantiate(tankMis);
 						spawn.transform.position = ESP[a].transform.position;
 					}
 				}
@@ -360,27 +360,27 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 					{
 						case"lvl3":
 						
-						spawn = Instantiate(tankFlame)as GameObject;
+						spawn = Instantiate(tankFlame);
 						spawn.transform.position = ESP[0].transform.position;
-						spawn = Instantiate(tankMis)as GameObject;
+						spawn = Instantiate(tankMis);
 						spawn.transform.position = ESP[1].transform.position;
 					allDone = true;
 						break;
 						case"lvl4":
 						for(int i=0; i<2;i++)
 						{
-						spawn = Instantiate(tankMis)as GameObject;
+						spawn = Instantiate(tankMis);
 						spawn.transform.position = ESP[i].transform.position;
 						}
-						spawn = Instantiate(tankEMP)as GameObject;
+						spawn = Instantiate(tankEMP);
 						spawn.transform.position = ESP[3].transform.position;
 						break;
 						case "lvl5":
 						for(int i=0;i<2;i++)
 						{
-						spawn = Instantiate(tankMis)as GameObject;
+						spawn = Instantiate(tankMis);
 						spawn.transform.position = ESP[i].transform.position;
-						spawn = Instantiate(tankFlame)as GameObject;
+						spawn = Instantiate(tankFlame);
 						spawn.transform.position = ESP[i].transform.position;
 						}
 						break;
@@ -408,10 +408,10 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 						case"lvl4":
 						for(int i=0; i<3;i++)
 						{
-						spawn = Instantiate(tankFlame)as GameObject;
+						spawn = Instantiate(tankFlame);
 						spawn.transform.position = ESP[i].transform.position;
 						}
-						spawn = Instantiate(tankEMP)as GameObject;
+						spawn = Instantiate(tankEMP);
 						spawn.transform.position = ESP[3].transform.position;
 						break;
 						case "lvl5":
@@ -419,19 +419,19 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 						// ESP[0].
 						for(int i=0;i<1;i++)
 						{
-						spawn = Instantiate(bullTank)as GameObject;
+						spawn = Instantiate(bullTank);
 						spawn.transform.position = ESP[i].transform.position;
 						if(i<3)
 						{
-						spawn = Instantiate(tankFlame)as GameObject;
+						spawn = Instantiate(tankFlame);
 						spawn.transform.position = ESP[i].transform.position;
 						}
 						}
-						spawn = Instantiate(tankEMP)as GameObject;
+						spawn = Instantiate(tankEMP);
 						spawn.transform.position = ESP[0].transform.position;
-						spawn = Instantiate(tankMis)as GameObject;
+						spawn = Instantiate(tankMis);
 						spawn.transform.position = ESP[2].transform.position;
-						spawn = Instantiate(tankMis)as GameObject;
+						spawn = Instantiate(tankMis);
 						spawn.transform.position = ESP[4].transform.position;
 						break;
 					}
@@ -449,7 +449,7 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				
 				for(int i = 0; i<4; i++)
 				{
-					spawn = Instantiate(pickUp)as GameObject;
+					spawn = Instantiate(pickUp);
 					spawn.transform.position = PUP[i].transform.position;
 					spawn.name = "p"+i;
 				}
@@ -470,7 +470,7 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 	public void pauseGame()
 	{
 			
-			spawn = Instantiate(pauseUI) as GameObject;
+			spawn = Instantiate(pauseUI);
 			spawn.SetActive(true);	
 		isPaused = true;
 		// A time scale of zero stops physics and the WaitForSeconds waits, but Update keeps
