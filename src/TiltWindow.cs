@@ -22,7 +22,7 @@ public class TiltWindow : MonoBehaviour
 
     private void Update ()
 	{
-            Vector3 mp = UnityEngine.Input.mousePosition;
+            Vector3 mp = Input.mousePosition;
             
             float halfWidth = Screen.width * 0.5f;
 		    float halfHeight = Screen.height * 0.5f;

@@ -169,7 +169,7 @@ public class shoot : MonoBehaviour {
             {
                 choice = 0;
             }
-            if (UnityEngine.Input.GetKeyDown(KeyCode.LeftShift))
+            if (Input.GetKeyDown(KeyCode.LeftShift))
             {
                 weaponChange();
             }
@@ -186,7 +186,7 @@ public class shoot : MonoBehaviour {
             {
                 choice = (choice + 1) % 7;
             }
-            if (UnityEngine.Input.GetKeyDown(KeyCode.RightShift))
+            if (Input.GetKeyDown(KeyCode.RightShift))
             {
                 ChangeCam();  
                 
@@ -241,7 +241,7 @@ public class shoot : MonoBehaviour {
 
             // Holding fire is tracked separately from the shot so the flame thrower can read the
             // held state.
-            if (UnityEngine.Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space))
             {
                 throwFire = true;
             }
@@ -252,7 +252,7 @@ public class shoot : MonoBehaviour {
                
             }
 
-            if (UnityEngine.Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space))
             {
                 
                 Fire();
