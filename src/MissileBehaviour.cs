@@ -64,7 +64,7 @@ public class MissileBehaviour : MonoBehaviour {
 		transform.position = Vector3.MoveTowards (transform.position, finalTarget.position, missileSpeed * Time.deltaTime);
 	}
 
-	IEnumerator goStraignt (){
+	IEnumerator goStraight (){
 		yield return new WaitForSeconds(0.01f);
 		seek = true;
 	}

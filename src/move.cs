@@ -18,14 +18,14 @@ public class move : MonoBehaviour {
 	private bool blackoutTimed;
 	public bool isMoving;
 	public AudioClip clip;
-	private Image bo;
+	private Image blackoutOverlay;
 
 	// Use this for initialization
 	void Start () {
 		// Needs a UI object named "Image (1)". It is the blackout overlay, hidden until an EMP
 		// hit.
-		bo = GameObject.Find ("Image (1)").GetComponent<Image> ();
-		bo.enabled = false;
+		blackoutOverlay = GameObject.Find ("Image (1)").GetComponent<Image> ();
+		blackoutOverlay.enabled = false;
 		rb = GetComponent<Rigidbody> ();
 		speed = 10f;
 		blackoutHit = false;
@@ -118,14 +118,14 @@ public class move : MonoBehaviour {
 		yield return new WaitForSeconds (5f);
 		blackoutHit = false;
 		blackoutTimed = false;
-		bo.enabled = false;
+		blackoutOverlay.enabled = false;
 
 	}
 
 	void OnCollisionEnter(Collision other){
 		if (other.gameObject.tag == "enemyEMP") {
 			blackoutHit = true;
-			bo.enabled = true;
+			blackoutOverlay.enabled = true;
 
 		}
 

@@ -49,8 +49,8 @@ public class pickups : MonoBehaviour {
 	/// <summary>
 	/// Code 0 logs nothing. Codes 4 and 7 both report "Mine".
 	/// </summary>
-	public void checkWeapon(int weapongCode){
-		weaponCode = weapongCode;
+	public void checkWeapon(int code){
+		weaponCode = code;
 
 		if(weaponCode != 0){
 			switch (weaponCode){

@@ -533,7 +533,7 @@ public class shoot : MonoBehaviour {
         
     }
 
-    IEnumerator delay_five()
+    IEnumerator canvasDelay()
     {
         yield return new WaitForSeconds(2);
         GameObject posText = Instantiate(canvas);

@@ -30,7 +30,7 @@ public class shootAI : MonoBehaviour {
     public AudioSource engine;
     public AudioSource fire;
     float reloadTime;
-    float notSure;
+    float minApproachDistance;
     iedScript ied;
     public GameObject[] parts;
     bool destroyed;
@@ -57,7 +57,7 @@ public class shootAI : MonoBehaviour {
         hitCount = 0;
         // Minimum approach distance: inside 3 units the tank stops turning and moving toward the
         // player.
-        notSure = 3.0f;
+        minApproachDistance = 3.0f;
         EMPHit = false;
         
         // The tag picks both projectile and ranges; plain "TANKENEMY" keeps the bullet and default
@@ -124,7 +124,7 @@ public class shootAI : MonoBehaviour {
         if (!(EMPHit || destroyed))
         {
             fpsTargetDistance = Vector3.Distance(fpsTarget.position, transform.position);
-            if (fpsTargetDistance < enemyLookDistance && fpsTargetDistance >= notSure)
+            if (fpsTargetDistance < enemyLookDistance && fpsTargetDistance >= minApproachDistance)
             {
                 lookAtPlayer();
             }

@@ -48,7 +48,7 @@ public class waveScript:MonoBehaviour
 	public Text levelEndText;
 	public AudioSource trumpet;
 	public AudioSource tada;
-	private bool spawnPickk;
+	private bool canSpawnPickUp;
 	public Button pause;
 
 	void Start()
@@ -195,7 +195,7 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 				{
 					// Reset for each index so that every missing pickup can spawn in the same
 					// frame.
-					spawnPickk = true;
+					canSpawnPickUp = true;
 					if(!GameObject.Find("p"+x))
 					{
 						StartCoroutine(checkPickUp(x));
@@ -208,9 +208,9 @@ PlayerPrefs.SetInt("Completedlvls",Mathf.Max(1,PlayerPrefs.GetInt("Completedlvls
 			/// </summary>
 			public IEnumerator checkPickUp(int i)
 			{
-				if(spawnPickk)
+				if(canSpawnPickUp)
 				{
-					spawnPickk=false;
+					canSpawnPickUp=false;
 					spawn = Instantiate(pickUp);
 					spawn.transform.position = PUP[i].transform.position + Vector3.up*30;
 					spawn.name = "p"+i;
