@@ -32,7 +32,6 @@ public class MissileBehaviour : MonoBehaviour {
 		// disappears.
 		Destroy(gameObject, 3.0f);
 		fpsTargetDistance = new float[10];
-		missileTarget = new GameObject[10];
 		missileTarget = GameObject.FindGameObjectsWithTag ("body");
 		// Grows the distance array so every "body" target gets a slot when there are more than
 		// ten.

@@ -536,7 +536,7 @@ public class shoot : MonoBehaviour {
     IEnumerator canvasDelay()
     {
         yield return new WaitForSeconds(2);
-        GameObject posText = Instantiate(canvas);
+        Instantiate(canvas);
     }
 
     /// <summary>

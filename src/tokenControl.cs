@@ -30,10 +30,8 @@ public class tokenControl : MonoBehaviour {
 
     public IEnumerator collapseTransition()
     {
-        {
-            yield return new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(0.1f);
 
-        }
        
     }
     /// <summary>

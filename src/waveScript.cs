@@ -57,8 +57,7 @@ public class waveScript:MonoBehaviour
 pause = GameObject.Find("pause").GetComponent<Button>();
 		pause.onClick.AddListener(TriggerButton);
 		level = new int [5];
-		PUP = new GameObject[4];
-		// This replaces the array made above. spawnPickups and checkPickUp use indices 0 to 3, so
+		// spawnPickups and checkPickUp use indices 0 to 3, so
 		// at least four "ESPT"-tagged points are needed.
 		PUP = GameObject.FindGameObjectsWithTag("ESPT");
 		level[0] = 1;
