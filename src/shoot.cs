@@ -184,7 +184,7 @@ public class shoot : MonoBehaviour {
             // Skips every empty slot in the same frame, so fire never finds an empty slot selected.
             else while (choice < 0 || ammo[choice] <= 0)
             {
-                choice = (choice + 1) % 7;
+                choice = (choice + 1) % ammo.Length;
             }
             if (Input.GetKeyDown(KeyCode.RightShift))
             {
@@ -415,7 +415,7 @@ public class shoot : MonoBehaviour {
     /// </summary>
     void LateUpdate()
     {
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < ammo.Length; i++)
         {
             if (ammo[i] > maxammo[i])
             {
@@ -544,7 +544,7 @@ public class shoot : MonoBehaviour {
     /// </summary>
     public void weaponChange()
     {
-        choice = (choice + 1) % 7;
+        choice = (choice + 1) % ammo.Length;
         isChanged = true;
 
     }
