@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs played in the example's own level, as the start builds it.</summary>
+/// <summary>The game played in the example's own level, as the start builds it.</summary>
 public class LevelTests
 {
 	readonly GameObject tank;
